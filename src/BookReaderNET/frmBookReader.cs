@@ -52,7 +52,7 @@ namespace BookReaderNET
                 }
 
                 // Show the splash screen
-                string SplashScreenPath = Application.StartupPath + "\\Books\\assets\\images\\rs-logo-1080p.png";
+                string SplashScreenPath = Path.Combine(Application.StartupPath, "Books", "assets", "images", "rs-logo-1080p.png");
                 // If the splash image is missing or unreadable, this throws. The catch at the end
                 // then skips every later step, browser start-up included.
                 Image imgSplash = new Bitmap(SplashScreenPath);
@@ -426,6 +426,7 @@ namespace BookReaderNET
                             case "characters":
                                 break;
                             case "home":
+                                wwwBookReader.CoreWebView2.Navigate(ReturnVirtualWeb() + "/index.html");
                                 break;
                             case "license":
                                 break;
@@ -506,6 +507,7 @@ namespace BookReaderNET
             string FileName = filepieces[filepieces.Length - 1];
 
             HttpClient client = new();
+            File.WriteAllBytes(Path.Combine(TempPath, FileName), await client.GetByteArrayAsync(URIPath));
         }
 
         private void WebView2Control_SourceChanged(object sender, CoreWebView2SourceChangedEventArgs e)
