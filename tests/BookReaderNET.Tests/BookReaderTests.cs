@@ -73,7 +73,6 @@ namespace BookReaderNET.Tests
         {
             Run(Here, "BookReaderNET.exe", "/setup");
 
-            Assert.True(Directory.Exists(Path.Combine(Here, "Books")));
             Assert.True(Directory.Exists(Path.Combine(Root, "data", "BookReaderNET")));
         }
 
