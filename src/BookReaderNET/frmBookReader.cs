@@ -96,9 +96,9 @@ namespace BookReaderNET
                     ChangeStatusLabel("Initializing Browser Data...");
                 }
                     
-                // Neither browser call is awaited. Each runs to its first await and finishes later
-                // on the UI thread, so the browser is not ready when the next lines run.
-                InitializeBrowser();
+                // InitializeAsync awaits InitializeBrowser before its default-environment call, so
+                // the two cannot race. It is not awaited here: it runs to its first await and
+                // finishes later on the UI thread, so the browser is not ready when the next lines run.
                 InitializeAsync();
                 IsBrowserCreated = true;
 
@@ -379,7 +379,8 @@ namespace BookReaderNET
 
             // If we ARE browsing the rachel ROMs we may need to change 
             // the file references manually because HTTP fails for an unknown reason.
-            if (strCurrentWebsite != null)
+            // The blank start page has no path piece to check.
+            if (strCurrentWebsite != null && strCurrentWebsite.Split('/').Length > 3)
             { 
                 if (strCurrentWebsite.Split('/')[3].ToLower() == "rachel")
                 {
@@ -552,6 +553,7 @@ namespace BookReaderNET
 
         private async void InitializeAsync()
         {
+            await InitializeBrowser();
             await wwwBookReader.EnsureCoreWebView2Async();
         }
 

@@ -15,6 +15,8 @@ namespace Microsoft.Web.WebView2.WinForms
         readonly TextBox address = new() { Dock = DockStyle.Top };
         readonly TextBox log = new() { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
         Uri source = new("about:blank");
+        bool started;
+        CoreWebView2Environment environment;
 
         public WebView2()
         {
@@ -48,6 +50,10 @@ namespace Microsoft.Web.WebView2.WinForms
 
         public async Task EnsureCoreWebView2Async(CoreWebView2Environment environment = null)
         {
+            // As in the browser control: once started, a call with another environment is refused.
+            if (started && environment != null && environment != this.environment)
+                throw new ArgumentException("WebView2 was already initialized with a different CoreWebView2Environment.");
+            if (!started) { started = true; this.environment = environment; }
             await Task.Yield();
             CoreWebView2 ??= new CoreWebView2(this);
         }

@@ -63,6 +63,7 @@ namespace BookReaderNET.Tests
             string log = Run(Here, "BookReaderNET.Tests.exe");
 
             Assert.Contains("Loaded: https://books.rentano/index.html", log);
+            Assert.DoesNotContain("Handler error", log);
             Assert.Contains("Title: Home - RentaNo Book Reader", log);
             Assert.Contains("Browser: True, Logo: False", log);
             Assert.Contains("No Installed Books Found", log);
