@@ -25,10 +25,10 @@ namespace BookReaderNET
         /// <summary>
         /// Counts NavigationCompleted events since NavigationStarting last reset it to 0. The
         /// completed handler is attached both in the designer and in InitializeBrowser, so it can
-        /// run twice for one navigation. The checks for i == 1 limit per-page injection to the
-        /// first run.
+        /// run twice for one navigation. The checks for a count of 1 limit per-page injection to
+        /// the first run.
         /// </summary>
-        int i = 0; 
+        int NavigationCompletedCount = 0; 
 
         [SupportedOSPlatform("windows")]
         public frmBookReader()
@@ -172,7 +172,7 @@ namespace BookReaderNET
 
                 // Only the first completion per navigation injects the bar items, so a second run
                 // of the handler does not append them twice.
-                if (i == 1)
+                if (NavigationCompletedCount == 1)
                 {
                     string[] pieces = wwwBookReader.Source.ToString().Split('/');
                     string BookMenu = "";
@@ -311,9 +311,8 @@ namespace BookReaderNET
                 // Each folder may have a book-data.rbi file
                 for (int i = 0; i < BookFolders.Length; i++)
                 {
-                    // This loop's i hides the field i, so the navigation counter is untouched. For
-                    // each folder, rachel-1, rachel-2 and the folder root are read in that order
-                    // and every file found is appended. Folders follow the order
+                    // For each folder, rachel-1, rachel-2 and the folder root are read in that
+                    // order and every file found is appended. Folders follow the order
                     // Directory.GetDirectories returns, which is not guaranteed to be sorted.
                     if (File.Exists(BookFolders[i] + "\\rachel-1\\book-data.rbi"))
                     {
@@ -372,7 +371,7 @@ namespace BookReaderNET
 
             // Resets the counter so the next NavigationCompleted counts as the first for this
             // navigation. Source here is still the page being left; the target is e.Uri.
-            i = 0;
+            NavigationCompletedCount = 0;
 
             // Get Current Website
             strCurrentWebsite = wwwBookReader.Source.ToString();
@@ -565,14 +564,14 @@ namespace BookReaderNET
         private void wwwBookReader_NavigationCompleted(object sender, CoreWebView2NavigationCompletedEventArgs e)
         {
             // The count rises before the success check, so a failed first completion still uses up
-            // i == 1.
-            i = i + 1;
+            // the count of 1.
+            NavigationCompletedCount = NavigationCompletedCount + 1;
             if (e.IsSuccess == true)
             { 
                 InitializeBookReaderSystem();
 
                 // Inject Book List Javascript on first event
-                if (wwwBookReader.Source.ToString() == ReturnVirtualWeb() + "/index.html" && i == 1)
+                if (wwwBookReader.Source.ToString() == ReturnVirtualWeb() + "/index.html" && NavigationCompletedCount == 1)
                 {
                     InitializeBookList();
                 }
