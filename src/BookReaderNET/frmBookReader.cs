@@ -243,7 +243,6 @@ namespace BookReaderNET
         {
             JavaScript JS = new();
 
-            Version AppVersion = new(Application.ProductVersion);
             string CurrentYear = DateTime.Now.Year.ToString();
             string JSTempFileLocation = JS.GetJSTemporaryFileName();
             // InitializeBookReaderName fills the empty book-reader-name span. The end year comes
